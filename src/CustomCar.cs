@@ -107,8 +107,8 @@ public class CustomCar : MonoBehaviour {
     public void Rim_1(){
         Deactive(carData.carRim);
         carData.carRim[0].SetActive(true);
-        // Hides buy button 1, a body button, rather than button 3.
-        Move(carData.buyButtons[1], -100);
+        // Hides both rim buy buttons (2 and 3), as Body_1 hides the body ones.
+        Move(carData.buyButtons[3], -100);
         Move(carData.buyButtons[2], -100);
         // Base rim is always owned and saved at once.
         PlayerPrefs.SetInt(carData.carRimStr[0], 0);

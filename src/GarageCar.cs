@@ -23,8 +23,9 @@ public class GarageCar : MonoBehaviour {
 
 
 	void OnEnable () {
-		// Ownership is read from "c" + carIndex. BuyCar records a purchase under carData.carStr.
-		isBought = PlayerPrefs.GetInt ("c" + carIndex,0);
+		// Ownership is read from "car_" + carIndex, the key that BuyCars, MainMenu and CarLock use;
+		// carData.carStr holds the same key for BuyCar.
+		isBought = PlayerPrefs.GetInt ("car_" + carIndex,0);
 		if (isFree) {
 			// rects[0] is the owned-state button and rects[1] is the buy button, as BuyCar swaps
 			// them after a purchase.
@@ -41,7 +42,7 @@ public class GarageCar : MonoBehaviour {
 	}
 
 	void OnDisable () {
-		isBought = PlayerPrefs.GetInt ("c" + carIndex,0);
+		isBought = PlayerPrefs.GetInt ("car_" + carIndex,0);
 
 		if (isFree) {
 			MoveButton (rects [0], -150f);
