@@ -34,7 +34,11 @@ public static class Program {
 		try {
 			switch (words[0]) {
 			case "tap": Tap (words[1]); break;
-			case "slide": Invoke (() => Find<Slider> (words[1]).value = Number (words[2])); break;
+			case "slide":
+				var slider = Find<Slider> (words[1]);
+				float value = Number (words[2]);
+				Invoke (() => slider.value = value);
+				break;
 			case "wait":
 				// The command's own frame runs below.
 				for (int i = (int)Math.Round (Number (words[1]) / Engine.fixedStep); i > 1; i--) Engine.Frame ();

@@ -7,14 +7,9 @@ using UnityEngine;
 namespace GoogleMobileAds.Api {
 	public class AdRequest { }
 
-	public class LoadAdError {
-		public string GetMessage () { return "No network"; }
-	}
+	public class LoadAdError { }
 
-	public class Reward {
-		public string Type;
-		public double Amount;
-	}
+	public class Reward { }
 
 	public class InterstitialAd {
 		string unitId;
@@ -38,7 +33,7 @@ namespace GoogleMobileAds.Api {
 
 		public void Show (Action<Reward> userRewardEarnedCallback) {
 			Debug.Log ("Rewarded ad shown: " + unitId);
-			if (viewerWatchesToEnd) userRewardEarnedCallback (new Reward { Type = "reward", Amount = 1 });
+			if (viewerWatchesToEnd) userRewardEarnedCallback (new Reward ());
 		}
 	}
 }

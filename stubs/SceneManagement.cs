@@ -4,11 +4,10 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene {
 		public string name;
-		public int buildIndex;
 	}
 
 	public static class SceneManager {
@@ -45,7 +44,7 @@ namespace UnityEngine.SceneManagement {
 			if (pending < 0) return;
 			int index = pending;
 			pending = -1;
-			active = new Scene { name = scenes[index].name, buildIndex = index };
+			active = new Scene { name = scenes[index].name };
 			Engine.Load (scenes[index].build);
 		}
 	}

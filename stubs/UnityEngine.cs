@@ -46,7 +46,7 @@ namespace UnityEngine {
 			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			if (copy.activeInHierarchy) Engine.Live (copy, true);
+			if (copy.activeInHierarchy) Engine.Activate (copy, true);
 			return copy;
 		}
 
@@ -97,7 +97,7 @@ namespace UnityEngine {
 		public void SetActive (bool value) {
 			bool was = activeInHierarchy;
 			active = value;
-			if (was != activeInHierarchy) Engine.Live (this, !was);
+			if (was != activeInHierarchy) Engine.Activate (this, !was);
 		}
 
 		public T GetComponent<T> () { return components.OfType<T> ().FirstOrDefault (); }
@@ -133,7 +133,7 @@ namespace UnityEngine {
 
 		internal void Remove () {
 			if (destroyed) return;
-			if (activeInHierarchy) Engine.Live (this, false);
+			if (activeInHierarchy) Engine.Activate (this, false);
 			if (up != null) up.children.Remove (this); else Engine.roots.Remove (this);
 			MarkDestroyed (this);
 		}
@@ -268,13 +268,14 @@ namespace UnityEngine {
 			if (c.gameObject.activeInHierarchy) Call (c, "OnEnable");
 		}
 
-		internal static void Live (GameObject g, bool on) {
+		/// <summary>Awake (once) and OnEnable, or OnDisable, for the components g's activation turns on or off.</summary>
+		internal static void Activate (GameObject g, bool on) {
 			if (loading) return;
 			foreach (var c in g.components.ToArray ()) {
 				if (on) Enable (c); else Call (c, "OnDisable");
 			}
 			foreach (var child in g.children.ToArray ())
-				if (child.active) Live (child, on);
+				if (child.active) Activate (child, on);
 		}
 
 		internal static void StartCoroutine (MonoBehaviour owner, IEnumerator body) {
@@ -367,7 +368,7 @@ namespace UnityEngine {
 			build ();
 			loading = false;
 			Time.sinceLoad = 0;
-			foreach (var g in roots.ToArray ()) if (g.active) Live (g, true);
+			foreach (var g in roots.ToArray ()) if (g.active) Activate (g, true);
 		}
 	}
 }

@@ -11,7 +11,7 @@ using System.Text.Json;
 namespace UnityEngine {
 	public static class Time {
 		public static float timeScale = 1, deltaTime;
-		public static int frameCount;
+		internal static int frameCount;
 		internal static double now, sinceLoad;
 		public static float time { get { return (float)now; } }
 		public static float timeSinceLevelLoad { get { return (float)sinceLoad; } }
@@ -26,7 +26,7 @@ namespace UnityEngine {
 		public static bool GetButton (string buttonName) { return buttons.Contains (buttonName); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application {
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -166,7 +166,7 @@ namespace UnityEngine {
 	}
 
 	[Flags]
-	public enum CollisionFlags { None = 0, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
+	public enum CollisionFlags { None = 0, CollidedBelow = 4 }
 
 	public class CharacterController : Collider {
 		/// <summary>Moves by motion; a move that ends inside a solid collider's top stands on it.</summary>
@@ -203,8 +203,7 @@ namespace UnityEngine {
 
 	public class RenderTexture : Texture {
 		public static RenderTexture active;
-		public readonly int depth;
-		public RenderTexture (int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+		public RenderTexture (int width, int height, int depth) { this.width = width; this.height = height; }
 		public void Release () { }
 	}
 

@@ -43,12 +43,11 @@ public class SceneTests : Play {
 		Assert.Equal (new[] { true, true, true, true, true, false }, Marks ("Tick"));
 	}
 
-	string Promo (string name, bool show = true) {
-		var dir = Directory.CreateTempSubdirectory ("promo").FullName;
+	void Promo (string name, bool show = true) {
+		var dir = Directory.CreateDirectory (Path.Combine (Application.persistentDataPath, "site")).FullName;
 		File.WriteAllBytes (Path.Combine (dir, "promo.jpg"), new byte[] { 1, 2, 3 });
 		File.WriteAllText (Path.Combine (dir, "promo.json"), $"{{\"showPromo\":{(show ? "true" : "false")},\"id\":\"promo\",\"name\":\"{name}\",\"playStoreID\":\"market://details?id=racer\",\"btnText\":\"Get it\",\"image\":\"{new Uri (Path.Combine (dir, "promo.jpg"))}\"}}");
 		Environment.SetEnvironmentVariable ("PROMO_URL", new Uri (Path.Combine (dir, "promo.json")).ToString ());
-		return dir;
 	}
 
 	string Reload () { return Run ("tap Career", "tap Back", "wait 0.1"); }
