@@ -52,7 +52,7 @@ public static class Scenes {
 		return t;
 	}
 
-	static GameObject Solid (string name, GameObject parent, float x, float y, float z, string tag = "Untagged", bool trigger = false) {
+	static GameObject Touchable (string name, GameObject parent, float x, float y, float z, string tag = "Untagged", bool trigger = false) {
 		var g = Go (name, parent, x, y, z);
 		g.tag = tag;
 		g.AddComponent<Collider> ().isTrigger = trigger;
@@ -68,9 +68,10 @@ public static class Scenes {
 	static readonly int[] carPrices = { 0, 1350, 2850, 3750, 5500 };
 
 	static void MainMenuScene () {
-		Go ("Main Camera").AddComponent<Camera> ();
 		var canvas = Go ("Canvas");
 		var menu = canvas.AddComponent<MainMenu> ();
+		menu.cam = Go ("Main Camera");
+		menu.cam.AddComponent<Camera> ();
 		var main = Ui ("MainBtn", canvas);
 		var garage = Ui ("GarageBtn", canvas, 1000);
 		var settings = Ui ("SettingsBtn", canvas, 1000);
@@ -113,7 +114,9 @@ public static class Scenes {
 		menu.controls = new[] { Btn ("Steering", settings, menu.Steering), Btn ("Tilt", settings, menu.Tilt), Btn ("Arrow", settings, menu.Arrow) };
 		Btn ("SettingsBack", settings, menu.SettingsBack);
 
-		menu.buysLocks = Go ("BuysLocks", canvas, 0, 0, 0, false);
+		// Active as the menu opens, so that the garage opened straight from the game (GarageMode) has its
+		// buy dialogs; GarageBack hides it and Garage shows it again.
+		menu.buysLocks = Go ("BuysLocks", canvas);
 		var buyCars = menu.buysLocks.AddComponent<BuyCars> ();
 		UnityAction[] buy = { buyCars.Buy_1, buyCars.Buy_2, buyCars.Buy_3, buyCars.Buy_4 };
 		UnityAction[] yes = { buyCars.Yes_1, buyCars.Yes_2, buyCars.Yes_3, buyCars.Yes_4 };
@@ -126,7 +129,8 @@ public static class Scenes {
 			if (i == 0) continue;
 			var dialog = buyCars.buys[i - 1] = Ui ("BuyDialog" + i, menu.buysLocks, 0, 0, false);
 			Txt ("Price" + i, dialog, "Buy this car for " + carPrices[i] + " coins?");
-			Btn ("Yes_" + i, dialog, yes[i - 1]);
+			// BuyCars does not refresh the coins shown: the button's second listener does.
+			Btn ("Yes_" + i, dialog, yes[i - 1]).onClick.AddListener (menu.UpdateMoney);
 			Btn ("No_" + i, dialog, no[i - 1]);
 			var carLock = buyCars.locks[i - 1] = Go ("CarLock", menu.cars[i]);
 			carLock.AddComponent<CarLock> ().plyrStr = "car_" + i;
@@ -218,9 +222,9 @@ public static class Scenes {
 		}
 		var finish = Go ("Finish");
 		finish.tag = "finish";
-		Solid ("FinishOn", finish, 0, 0, 2, trigger: true).AddComponent<FinishOn> ();
-		Solid ("FinishArka", finish, 0, 0, -2, trigger: true).AddComponent<FinishArka> ();
-		Solid ("Arrow", finish, 0, 4, 0, trigger: true).AddComponent<ArrowAnim> ();
+		Touchable ("FinishOn", finish, 0, 0, 2, trigger: true).AddComponent<FinishOn> ();
+		Touchable ("FinishArka", finish, 0, 0, -2, trigger: true).AddComponent<FinishArka> ();
+		Touchable ("Arrow", finish, 0, 4, 0, trigger: true).AddComponent<ArrowAnim> ();
 		Icon (finish, true, false);
 		finish.AddComponent<MinimapTargetActivate> ();
 		Engine.Prefab (finish);
@@ -232,7 +236,7 @@ public static class Scenes {
 		var cars = manager.cars = new GameObject[5];
 		var stops = new GameObject[5];
 		for (int i = 0; i < 5; i++) {
-			var car = cars[i] = Solid ("Car" + i, null, 0, -17, 0, "Player");
+			var car = cars[i] = Touchable ("Car" + i, null, 0, -17, 0, "Player");
 			car.SetActive (false);
 			car.AddComponent<Rigidbody> ();
 			car.AddComponent<CarCrash> ();
@@ -251,11 +255,11 @@ public static class Scenes {
 		}
 
 		var spot = Go ("PassengerSpot");
-		var character = Solid ("Passenger", spot, 0, 0, 0, "character").AddComponent<Character> ();
-		character.interaction = Solid ("PassengerZone", spot, 0, 0, 0, trigger: true).AddComponent<CharacterInteraction> ();
-		Solid ("Engel", null, 150, -17, 20, "Engel");
-		Solid ("TrafficCar", null, 200, -17, 80, "TrafficCar");
-		Solid ("WrongWay", null, 250, -17, 0, trigger: true).AddComponent<RoadCheck> ();
+		var character = Touchable ("Passenger", spot, 0, 0, 0, "character").AddComponent<Character> ();
+		character.interaction = Touchable ("PassengerZone", spot, 0, 0, 0, trigger: true).AddComponent<CharacterInteraction> ();
+		Touchable ("Engel", null, 150, -17, 20, "Engel");
+		Touchable ("TrafficCar", null, 200, -17, 80, "TrafficCar");
+		Touchable ("WrongWay", null, 250, -17, 0, trigger: true).AddComponent<RoadCheck> ();
 		Go ("TrafficLights").AddComponent<TSTrafficLightGroupManager> ();
 		Ground ();
 
@@ -328,7 +332,7 @@ public static class Scenes {
 
 	/// <summary>The ground on the map's layer (8): its renderer bounds the map, its collider is stood on.</summary>
 	static void Ground () {
-		var ground = Solid ("Ground", null, 300, -19, 100);
+		var ground = Touchable ("Ground", null, 300, -19, 100);
 		ground.layer = 8;
 		ground.GetComponent<Collider> ().size = new Vector3 (1000, 2, 800);
 		ground.AddComponent<Renderer> ().bounds = new Bounds (new Vector3 (300, -19, 100), new Vector3 (1000, 2, 800));

@@ -77,6 +77,7 @@ public class MenuTests : Play {
 		Assert.Equal ("Buy this car for 1350 coins?", Text ("Price1"));
 		Run ("tap Yes_1");
 		Assert.Equal ((3650, 1, 1), (Pref ("money"), Pref ("car_1"), Pref ("car")));
+		Assert.Equal ("3650", Text ("Money"));
 		Assert.False (Shown ("CarLock"));
 		Assert.False (Shown ("BuyDialog1"));
 		var buyCars = Get<BuyCars> ("BuysLocks");
