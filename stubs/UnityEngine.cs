@@ -343,6 +343,7 @@ namespace UnityEngine {
 			var col = other.GetComponent<Collider> ();
 			if (player == null || col == null) return false;
 			if (col.isTrigger) {
+				if (contacts.Exists (c => c.other == other)) return true;
 				contacts.Add (new Contact { other = other, at = other.transform.position });
 				foreach (var c in other.components.ToArray ()) Call (c, "OnTriggerEnter", player);
 				return true;
