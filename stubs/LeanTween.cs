@@ -32,23 +32,19 @@ public static class LeanTween {
 		return tween;
 	}
 
-	public static LTDescr moveX (RectTransform rect, float to, float time) {
-		float from = rect.anchoredPosition.x;
-		return Add (rect, time, t => rect.anchoredPosition = new Vector2 (from + (to - from) * t, rect.anchoredPosition.y));
-	}
-	public static LTDescr moveY (RectTransform rect, float to, float time) {
-		float from = rect.anchoredPosition.y;
-		return Add (rect, time, t => rect.anchoredPosition = new Vector2 (rect.anchoredPosition.x, from + (to - from) * t));
-	}
-	public static LTDescr moveLocalX (GameObject obj, float to, float time) {
-		var tr = obj.transform;
-		float from = tr.localPosition.x;
-		return Add (tr, time, t => tr.localPosition = new Vector3 (from + (to - from) * t, tr.localPosition.y, tr.localPosition.z));
-	}
-	public static LTDescr moveLocalY (GameObject obj, float to, float time) {
-		var tr = obj.transform;
-		float from = tr.localPosition.y;
-		return Add (tr, time, t => tr.localPosition = new Vector3 (tr.localPosition.x, from + (to - from) * t, tr.localPosition.z));
+	// A RectTransform's anchoredPosition is its local x and y, so all four moves change localPosition.
+	public static LTDescr moveX (RectTransform rect, float to, float time) { return Move (rect, 0, to, time); }
+	public static LTDescr moveY (RectTransform rect, float to, float time) { return Move (rect, 1, to, time); }
+	public static LTDescr moveLocalX (GameObject obj, float to, float time) { return Move (obj.transform, 0, to, time); }
+	public static LTDescr moveLocalY (GameObject obj, float to, float time) { return Move (obj.transform, 1, to, time); }
+
+	static LTDescr Move (Transform tr, int axis, float to, float time) {
+		float from = axis == 0 ? tr.localPosition.x : tr.localPosition.y;
+		return Add (tr, time, t => {
+			var p = tr.localPosition;
+			if (axis == 0) p.x = from + (to - from) * t; else p.y = from + (to - from) * t;
+			tr.localPosition = p;
+		});
 	}
 	public static LTDescr scale (GameObject obj, Vector3 to, float time) { return scale (obj.transform, to, time); }
 	public static LTDescr scale (Transform tr, Vector3 to, float time) {
