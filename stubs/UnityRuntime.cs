@@ -82,18 +82,21 @@ namespace UnityEngine {
 		public static bool HasKey (string key) { return Data.Ints.ContainsKey (key) || Data.Floats.ContainsKey (key); }
 
 		public static void SetInt (string key, int value) {
-			Data.Floats.Remove (key);
-			store.Ints[key] = value;
+			var data = Data;
+			data.Floats.Remove (key);
+			data.Ints[key] = value;
 			Save ();
 		}
 		public static void SetFloat (string key, float value) {
-			Data.Ints.Remove (key);
-			store.Floats[key] = value;
+			var data = Data;
+			data.Ints.Remove (key);
+			data.Floats[key] = value;
 			Save ();
 		}
 		public static void DeleteAll () {
-			Data.Ints.Clear ();
-			store.Floats.Clear ();
+			var data = Data;
+			data.Ints.Clear ();
+			data.Floats.Clear ();
 			Save ();
 		}
 	}
