@@ -199,7 +199,8 @@ public static class Scenes {
 			select.loading = loading;
 			select.loading_img = loadingBar;
 			button.onClick.AddListener (select.Bas);
-			Ui ("Lock", button.gameObject).AddComponent<LevelLock> ();
+			if (n > 1)
+				Ui ("Lock", button.gameObject).AddComponent<LevelLock> ();
 			Ui ("Tick", button.gameObject).AddComponent<RemoveTick> ();
 			first = first ?? select;
 		}

@@ -14,7 +14,7 @@ public class SceneTests : Play {
 		Start ("level_1=1 level_2=1 level_3=1");
 		Run ("tap Career");
 		Assert.Equal ("LevelSelect", Scene);
-		Assert.Equal (new[] { true, false, false, false, true, true }, Marks ("Lock"));
+		Assert.Equal (new[] { false, false, false, false, true, true }, Marks ("Lock"));
 		Assert.Equal (new[] { true, true, true, false, true, true }, Marks ("Tick"));
 		Run ("tap Sag", "wait 0.7");
 		Assert.Equal (-1000f, X ("Levels"));
@@ -39,7 +39,7 @@ public class SceneTests : Play {
 		PlayerPrefs.SetInt ("level_4", 1);
 		PlayerPrefs.SetInt ("level_5", 0);
 		Run ("tap Back", "tap Career");
-		Assert.Equal (new[] { true, true, true, true, false, true }, Marks ("Lock"));
+		Assert.Equal (new[] { false, true, true, true, false, true }, Marks ("Lock"));
 		Assert.Equal (new[] { true, true, true, true, true, false }, Marks ("Tick"));
 	}
 
