@@ -21,11 +21,10 @@ public class FinishOn : MonoBehaviour {
         {
             // The Rigidbody is looked up on the colliding object's root.
             car = col.transform.root.gameObject.GetComponent<Rigidbody>();
-            if (car.velocity.magnitude < 0.01f && FinishArka.finishBack == true)
+            if (!finishFront && car.velocity.magnitude < 0.01f && FinishArka.finishBack == true)
             {
-                // Freezes the car for two seconds, then Wait releases it.
+                // Freezes the car once per stay in the area, for two seconds, then Wait releases it.
                 car.isKinematic = true;
-                // Runs every physics step while parked, so several waits may overlap.
                 StartCoroutine(Wait());
                 finishFront = true;
             }

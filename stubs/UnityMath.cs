@@ -127,7 +127,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float Rad2Deg = (float)(180 / Math.PI);
-		public static float Min (float a, float b) { return Math.Min (a, b); }
+		public static float Clamp (float value, float min, float max) { return Math.Clamp (value, min, max); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 	}
 

@@ -221,5 +221,12 @@ public class GameTests : Play {
 		Run (DropOff);
 		Assert.Null (map.Target);
 		Assert.False (Shown ("Finish(Clone)-Icon"));
+
+		// Refitted to a map deeper than wide, the view's height still spans the whole depth.
+		Get<Renderer> ("Ground").bounds = new Bounds (new Vector3 (300, -19, 100), new Vector3 (800, 2, 1000));
+		var camera = Get<MinimapBoundCameraToTop> ("MinimapCamera");
+		camera.Render ();
+		Assert.Equal (1020, camera.AttachedCamera.targetTexture.height);
+		Assert.Equal (510f, camera.AttachedCamera.orthographicSize);
 	}
 }

@@ -104,10 +104,19 @@ public class SceneTests : Play {
 
 	[Fact]
 	public void MinimapDemoWalkersWanderThePlayerWalksAndButtonsLoadScenes () {
-		Start ("", 2, "MinimapDemo");
+		// With this seed, Walker1 starts close below 360 degrees and picks its heading near it.
+		Start ("", 79, "MinimapDemo");
 		var walker = Obj ("Walker1").transform;
 		var from = walker.position;
-		Run ("wait 2");
+		float yaw = walker.eulerAngles.y, turned = 0;
+		for (int frame = 0; frame < 45; frame++) {
+			Run ("wait 0.02");
+			turned += Math.Abs (((walker.eulerAngles.y - yaw) % 360 + 540) % 360 - 180);
+			yaw = walker.eulerAngles.y;
+		}
+		// Before the next pick it turns no further than maxHeadingChange, the short way.
+		Assert.InRange (turned, 0f, 30.01f);
+		Run ("wait 1.1");
 		Assert.InRange ((walker.position - from).magnitude, 5f, 10.1f);
 		Assert.Equal (-18f, walker.position.y);
 		Assert.True (Shown ("Walker1-Icon"));

@@ -58,9 +58,9 @@ namespace CalneTix
             cameraBoundsCenter = bounds.center;
 
             var boundsSize = bounds.size;
-            // Half the shorter horizontal side. For example, 200 by 100 gives 50, so the 100-unit
-            // depth fills the view height.
-            var orthoSize = Mathf.Min(bounds.size.x, bounds.size.z) / 2.0f;
+            // Half the depth, so the depth fills the view height and the texture's aspect gives the
+            // width. For example, 200 by 100 gives 50.
+            var orthoSize = bounds.size.z / 2.0f;
 
             // Setup camera to point downward
             var cam = AttachedCamera;

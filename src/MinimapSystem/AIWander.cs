@@ -62,10 +62,11 @@ namespace MinimapSystem
         //
         void NewHeadingRoutine()
         {
-            // The new heading lies within maxHeadingChange of the current yaw. For example, yaw
-            // 350 with 30 gives 320 to 380, and euler angles accept values past 360.
-            var floor = transform.eulerAngles.y - maxHeadingChange;
-            var ceil = transform.eulerAngles.y + maxHeadingChange;
+            // The new heading lies within maxHeadingChange of the current yaw, kept within 0 to 360
+            // as the yaw reads back, so the blend in Update never turns the long way round. For
+            // example, yaw 350 with 30 gives 320 to 360.
+            var floor = Mathf.Clamp(transform.eulerAngles.y - maxHeadingChange, 0, 360);
+            var ceil = Mathf.Clamp(transform.eulerAngles.y + maxHeadingChange, 0, 360);
             heading = Random.Range(floor, ceil);
             targetRotation = new Vector3(0, heading, 0);
         }
